@@ -3,6 +3,14 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace Sted {
+	static class Program {
+		[STAThread]
+		static void Main(string[] args) {
+			Application.EnableVisualStyles();
+			Application.Run(args.Length > 0 ? new UI(System.IO.Path.GetFullPath(args[0])) : new UI());
+		}
+	}
+
 	public class UI : Form {
 		public UI() {
 			InitializeComponent();
@@ -25,6 +33,7 @@ namespace Sted {
 		private void _new_Click(object sender, EventArgs e) {
 			if (askSave()) {
 				_manager = new SrtManager();
+				_Path = null;
 				resetElements();
 				_Dirty = false;
 			}
@@ -62,6 +71,7 @@ namespace Sted {
 			open.Title = "Open Movie";
 			if (open.ShowDialog() == DialogResult.OK) {
 				_player.URL = open.FileName;
+				_elements_SelectedIndexChanged(this,null);
 			}
 		}
 
@@ -221,7 +231,7 @@ namespace Sted {
 		}
 
 		private void _text_TextChanged(object sender, EventArgs e) {
-			if (_current != null) {
+			if (_current != null && !_updating) {
 				_current.Text = _text.Text;
 				_Dirty = true;
 			}

@@ -33,9 +33,9 @@ namespace Sted
             DateTime start = new DateTime();
             DateTime end = new DateTime();
             string text = String.Empty;
-            while (!reader.EndOfStream)
+            while (!reader.EndOfStream || section == Section.TEXT)
             {
-                string line = reader.ReadLine();
+                string line = reader.ReadLine() ?? String.Empty;
                 switch (section)
                 {
                     case Section.TIME:
@@ -82,7 +82,7 @@ namespace Sted
 
         public override void save(StreamWriter writer)
         {
-            int index = 0;
+            int index = 1;
             foreach (SubtitleElement element in _elements)
             {
                 writer.Write(serializeElement(index, element));
