@@ -44,7 +44,7 @@ namespace Sted
                 _updating = true;
                 if (sender == _offset)
                 {
-                    _new.Time = _positive_offset ? _old.Time + _offset.Length : _old.Time - _offset.Length;
+                    _new.Time = _positive_offset ? _old.Time + _offset.Length : _old.Time - new TimeSpan(Math.Min(_offset.Length.Ticks, _old.Time.Ticks));
                 }
                 else if (sender == _new)
                 {
@@ -61,7 +61,7 @@ namespace Sted
                 {
                     _positive_offset = !_positive_offset;
                     _sign.BackgroundImage = _positive_offset ? Properties.Resources.add : Properties.Resources.del;
-                    _new.Time = _positive_offset ? _old.Time + _offset.Length : _old.Time - _offset.Length;
+                    _new.Time = _positive_offset ? _old.Time + _offset.Length : _old.Time - new TimeSpan(Math.Min(_offset.Length.Ticks, _old.Time.Ticks));
                 }
                 _updating = false;
             }

@@ -193,7 +193,7 @@ namespace Sted {
 				if (_manager[i].Start >= player_time) { break; }
 			}
 			if (i != 0) { --i; }
-			_elements.SelectedIndex = i;
+			if (_manager.Count > 0) { _elements.SelectedIndex = i; }
 		}
 
 		private void time_ValueChanged(object sender, EventArgs e) {
@@ -281,7 +281,7 @@ namespace Sted {
 					var dir = System.IO.Path.GetDirectoryName(value);
 					_subtitle_path = System.IO.Path.Combine(dir,name + ".srt");
 					var exists = false;
-					foreach (var file in System.IO.Directory.GetFiles(dir,name + "*")) {
+					foreach (var file in System.IO.Directory.GetFiles(dir,name + ".*")) {
 						switch (System.IO.Path.GetExtension(file).ToLower()) {
 						case ".avi":
 						case ".mp4":
@@ -306,7 +306,7 @@ namespace Sted {
 		private void loadSubtitles(string path) {
 			_Path = path;
 			_manager = new SrtManager();
-			_manager.Load(_Path);
+			if (System.IO.File.Exists(_Path)) { _manager.Load(_Path); }
 			resetElements();
 			_Dirty = false;
 		}
@@ -328,7 +328,7 @@ namespace Sted {
 				switch (result) {
 				case DialogResult.Yes:
 					_save_Click(this,null);
-					return true;
+					return !_dirty;
 				case DialogResult.No:
 					return true;
 				case DialogResult.Cancel:
@@ -353,8 +353,10 @@ namespace Sted {
 		}
 
 		private void replaceElements(int index) {
+			var element = _manager[index];
 			_manager.Sort();
 			resetElements();
+			_elements.SelectedItem = element;
 		}
 
 		private DateTime getPlayerTime() {

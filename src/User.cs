@@ -120,6 +120,7 @@ namespace Sted
             get { return new TimeSpan(0, Hour, Minute, Second, Millisecond); }
             set
             {
+                if (value < TimeSpan.Zero) value = TimeSpan.Zero;
                 this.Hour = value.Hours;
                 this.Minute = value.Minutes;
                 this.Second = value.Seconds;

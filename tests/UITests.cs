@@ -56,15 +56,19 @@ namespace Sted.Tests
             Assert.AreEqual("b.srt - Sted", _ui.Text);
             CollectionAssert.AreEqual(new[] { "00:00:01,000 --> 00:00:03,500 First", "00:00:05,000 --> 00:00:07,250 Second" }, Lines());
             Assert.AreEqual(movie, Player.URL);
+            var other = Write("n.mov", "");
+            Answer(Type(other), Press("Open"));
+            Tool("_open").PerformClick();
+            Assert.AreEqual("n.srt - Sted|0|" + other, _ui.Text + "|" + List.Items.Count + "|" + Player.URL);
         }
 
         [Test]
         public void OpenMovieHandsItToThePlayerAndEnablesFromPlayer()
         {
-            var movie = Write("m.avi", "");
+            var movie = Write("a2.avi", "");
             Show(new UI(Write("a.srt", SRT)));
             List.SelectedIndex = 0;
-            Assert.IsFalse(Get<Button>("_start_from_player").Enabled);
+            Assert.IsFalse(Get<Button>("_start_from_player").Enabled, "a2.avi is not a.srt's movie");
             Answer(Type(movie), Press("Open"));
             Tool("_open_movie").PerformClick();
             Assert.AreEqual(movie, Player.URL);
@@ -123,6 +127,9 @@ namespace Sted.Tests
             Answer(Press("Cancel"));
             _ui.Close();
             Assert.IsTrue(_ui.Visible);
+            Answer(Press("Yes"), Press("Cancel"));
+            _ui.Close();
+            Assert.IsTrue(_ui.Visible);
             Answer(Press("No"));
             _ui.Close();
             Assert.IsFalse(_ui.Visible);
@@ -140,7 +147,7 @@ namespace Sted.Tests
             Assert.AreEqual("First", Get<RichTextBox>("_text").Text);
             Get<TimePicker>("_start").Time = Time(6000);
             CollectionAssert.AreEqual(new[] { "00:00:05,000 --> 00:00:07,250 Second", "00:00:06,000 --> 00:00:08,500 First" }, Lines());
-            List.SelectedIndex = 1;
+            Assert.AreEqual(1, List.SelectedIndex);
             Get<TimePicker>("_end").Time = Time(10000);
             Assert.AreEqual(TimeSpan.FromSeconds(4), Get<TimePicker>("_length").Length);
             Get<TimePicker>("_length").Length = TimeSpan.FromSeconds(1);
@@ -151,6 +158,8 @@ namespace Sted.Tests
             Assert.AreEqual("Changed", Get<RichTextBox>("_text").Text);
             Assert.AreEqual("00:00:06,000 --> 00:00:07,000 Changed", List.Items[1].ToString());
             Assert.AreEqual("a.srt - Sted*", _ui.Text);
+            Get<TimePicker>("_end").Time = Time(5000);
+            Assert.AreEqual(TimeSpan.Zero, Get<TimePicker>("_length").Length);
         }
 
         [Test]
@@ -184,19 +193,23 @@ namespace Sted.Tests
                 Assert.AreEqual(Time(1500), Get<TimePicker>(f, "_new").Time);
                 Press("_sign")(f);
                 Assert.AreEqual(Time(500), Get<TimePicker>(f, "_new").Time);
+                Get<TimePicker>(f, "_offset").Length = TimeSpan.FromMilliseconds(1500);
+                Assert.AreEqual(Time(0), Get<TimePicker>(f, "_new").Time);
                 Press("_apply")(f);
             });
             Tool("_move_all").PerformClick();
-            CollectionAssert.AreEqual(new[] { "00:00:00,500 --> 00:00:03,000 First", "00:00:04,500 --> 00:00:06,750 Second" }, Lines());
+            CollectionAssert.AreEqual(new[] { "00:00:00,000 --> 00:00:02,500 First", "00:00:03,500 --> 00:00:05,750 Second" }, Lines());
             List.SelectedIndex = 1;
             Answer(f =>
             {
                 Get<TimePicker>(f, "_new").Time = Time(9000);
-                Assert.AreEqual(TimeSpan.FromMilliseconds(4500), Get<TimePicker>(f, "_offset").Length);
+                Assert.AreEqual(TimeSpan.FromMilliseconds(5500), Get<TimePicker>(f, "_offset").Length);
+                Press("_sign")(f);
+                Assert.AreEqual(Time(0), Get<TimePicker>(f, "_new").Time);
                 Press("Cancel")(f);
             });
             Tool("_move").PerformClick();
-            Assert.AreEqual("00:00:04,500 --> 00:00:06,750 Second", List.Items[1].ToString());
+            Assert.AreEqual("00:00:03,500 --> 00:00:05,750 Second", List.Items[1].ToString());
         }
 
         [Test]
@@ -221,6 +234,10 @@ namespace Sted.Tests
             List.SelectedIndex = 0;
             Get<Button>("_end_from_player").PerformClick();
             Assert.AreEqual("00:00:01,000 --> 00:01:02,500 First", List.Items[0].ToString());
+            Answer(Press("No"));
+            Tool("_new").PerformClick();
+            Tool("_select_from_player").PerformClick();
+            Assert.AreEqual(-1, List.SelectedIndex);
         }
 
         [Test]
