@@ -54,7 +54,7 @@ namespace Sted
         public void Move(long milliseconds)
         {
             TimeSpan length = this.Length;
-            _start = milliseconds > 0 ? _start.Add(new TimeSpan(milliseconds * 10000)) : _start.Subtract(new TimeSpan(Math.Min(-milliseconds * 10000, _start.Ticks)));
+            _start = milliseconds > 0 ? _start.Add(new TimeSpan(milliseconds * TimeSpan.TicksPerMillisecond)) : _start.Subtract(new TimeSpan(Math.Min(-milliseconds * TimeSpan.TicksPerMillisecond, _start.Ticks)));
             this.Length = length;
         }
 
