@@ -48,10 +48,10 @@ namespace Sted
                 }
                 else if (sender == _new)
                 {
-                    bool p = _new.Time > _old.Time;
-                    if (p != _positive_offset)
+                    bool positive = _new.Time > _old.Time;
+                    if (positive != _positive_offset)
                     {
-                        _positive_offset = p;
+                        _positive_offset = positive;
                         _sign.BackgroundImage = _positive_offset ? Properties.Resources.add : Properties.Resources.del;
                     }
 
@@ -69,11 +69,11 @@ namespace Sted
 
         private void _apply_Click(object sender, EventArgs e)
         {
-            long Offset = (long)(_offset.Length.TotalMilliseconds);
+            long offset = (long)_offset.Length.TotalMilliseconds;
             if (!_positive_offset)
-                Offset = -Offset;
+                offset = -offset;
             foreach (SubtitleElement element in _elements)
-                element.Move(Offset);
+                element.Move(offset);
             this.DialogResult = DialogResult.OK;
             this.Close();
         }
