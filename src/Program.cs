@@ -178,7 +178,7 @@ namespace Sted {
 		}
 
 		private void _move_Click(object sender, EventArgs e) {
-			var list = new List<SubtitleElement>(new SubtitleElement[] { _manager[_elements.SelectedIndex], });
+			var list = new List<SubtitleElement> { _manager[_elements.SelectedIndex] };
 			var move = new MoveSubtitle(list);
 			if (move.ShowDialog() != DialogResult.Cancel) {
 				replaceElements(_elements.SelectedIndex);
@@ -243,12 +243,9 @@ namespace Sted {
 			get { return _current; }
 			set {
 				_current = value;
-				#region When nothing is selected
 				if (value == null) {
 					_element_editor.Text = string.Empty;
 				}
-				#endregion
-				#region When something is selected
 				else {
 					_element_editor.Text = value.ToString();
 					_updating = true;
@@ -258,7 +255,6 @@ namespace Sted {
 					_text.Text = value.Text;
 					_updating = false;
 				}
-				#endregion
 				foreach (Control o in _element_editor.Controls) {
 					o.Visible = value != null;
 				}
